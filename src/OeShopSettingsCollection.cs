@@ -20,6 +20,7 @@ namespace OeShopSettings.Business
         {
             // Matches by Id, so a document with a new Id is inserted, not merged with an existing
             // shop.
+            settings.Id ??= ObjectId.GenerateNewId().ToString();
             Collection.ReplaceOne(_filter.Eq(p => p.Id, settings.Id), settings, new UpdateOptions { IsUpsert = true });
         }
         public void Save(Business.OeShopSettings settings)
